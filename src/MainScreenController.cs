@@ -25,6 +25,14 @@ public class MainScreenController : MonoBehaviour {
 		}
 	}
 
+	public void loadAtlasCity() {
+		SceneManager.LoadScene("AtlasCity");
+	}
+
+	public void exitGame() {
+		Application.Quit();
+	}
+
 	public void loadDonationWebsite() {
 		Application.OpenURL("https://donate.example/support");
 	}

@@ -178,13 +178,16 @@ public class WeaponGun : Weapon{
 	}
 
 	/// <summary>
-	/// Resets accuracy to the same values assignStats uses; AUG_Gold and SPAS... tags not listed
-	/// here keep their current accuracy.
+	/// Resets accuracy to the same values assignStats uses; a tag not listed here keeps its current
+	/// accuracy.
 	/// </summary>
 	public override void assignAccuracy(){
 		switch (gameObject.tag) {
 		case "AUG":
 			accuracy = 25;
+			break;
+		case "AUG_Gold":
+			accuracy = 0;
 			break;
 		case "MK48":
 			accuracy = 40;

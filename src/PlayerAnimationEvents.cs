@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerAnimationEvents : MonoBehaviour
+{
+    public bool zooming;
+}

@@ -1,0 +1,9 @@
+public class PurchasableUpgrade : Purchasable
+{
+    Barricade barricade;
+
+    public void setBarricade(Barricade b)
+    {
+        barricade = b;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SelfDestructor : MonoBehaviour
+{
+    public void selfDestruct()
+    {
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TurretController : MonoBehaviour
+{
+    Barricade barricade;
+
+    public void setBarricade(Barricade b)
+    {
+        barricade = b;
+    }
+}
