@@ -14,7 +14,7 @@ public static class Program
         Scenes.register();
         SceneManager.LoadScene("SplashScreen");
         string shown = null;
-        for (int frame = 0; frame < 1000 && shown != "AtlasCity"; frame++)
+        for (int frame = 0; frame < 1000 && shown != "AtlasCity" && !Host.quit; frame++)
         {
             Host.Frame();
             if (Host.scene == shown)

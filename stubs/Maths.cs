@@ -34,7 +34,6 @@ namespace UnityEngine
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-        public override string ToString() { return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ")"; }
     }
 
     public struct Vector3
@@ -212,7 +211,6 @@ namespace UnityEngine
             return o is Color c && this == c;
         }
 
-        public override string ToString() { return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")"; }
     }
 
     public struct Rect

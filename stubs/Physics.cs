@@ -68,18 +68,17 @@ namespace UnityEngine
 
     public enum ForceMode
     {
-        Force, Acceleration, Impulse, VelocityChange
+        Force, Impulse
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public float mass = 1;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            velocity += mode == ForceMode.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+            velocity += mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime;
         }
 
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)
@@ -106,7 +105,6 @@ namespace UnityEngine
         public Vector3 point, normal;
         public float distance;
         public Collider collider;
-        public Transform transform { get { return collider ? collider.transform : null; } }
     }
 
     public static class Physics

@@ -137,8 +137,8 @@ public class PlayerTests
     public void padDeadZoneGivesNoInputAndButtonFlagsStaySetUntilUnset()
     {
         load(mobile: true);
-        World.touch(World.finger(0, 150, 150, TouchPhase.Began));
-        Assert.Equal(0f, MobileControl.getTransAxis("Vertical"));
+        World.touch(World.finger(0, 160, 140, TouchPhase.Began));
+        Assert.Equal(0f, MobileControl.getTransAxis("Horizontal"));
         World.touch(World.finger(0, 100, 170, TouchPhase.Moved));
         Assert.Equal(-1f, MobileControl.getTransAxis("Horizontal"));
         Assert.Equal(1f, MobileControl.getTransAxis("Vertical"));
