@@ -91,8 +91,6 @@ namespace UnityEngine
                 AddComponent(t);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeInHierarchy
         {
             get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -305,11 +303,7 @@ namespace UnityEngine
             set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
-        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
