@@ -4,6 +4,7 @@ public class CitizenRagDollTriggerChecker : MonoBehaviour
 {
     float toxicity = .85f;
     int damage = 100;
+    bool exploded;
     private AudioSource source;
     public CitizenRagDollController ragDollController;
     
@@ -12,7 +13,7 @@ public class CitizenRagDollTriggerChecker : MonoBehaviour
     void OnTriggerEnter(Collider col)
     {
         // Any collider under a PolyHuman root, terrain or a barricade sets off the blast.
-        if (col.transform.root.GetComponent<PolyHuman>() || col.tag == "Terrain" || col.tag == "Barricade")
+        if (!exploded && (col.transform.root.GetComponent<PolyHuman>() || col.tag == "Terrain" || col.tag == "Barricade"))
         {
             blowUp();
         }
@@ -20,6 +21,7 @@ public class CitizenRagDollTriggerChecker : MonoBehaviour
 
     private void blowUp()
     {
+        exploded = true;
         Instantiate((GameObject)Resources.Load("Prefabs/RagdollSoundObject"), transform.position, Quaternion.identity);
         Instantiate((GameObject)Resources.Load("Prefabs/RagDollBlood"), transform.position, Quaternion.identity);
         // Checks every enemy target strictly within 6 units. Live PolyHumans are infected instead

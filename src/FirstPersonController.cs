@@ -95,12 +95,12 @@ public class FirstPersonController : MonoBehaviour
 
         if (Application.isMobilePlatform)
         {
-            m_Jump = MobileControl.getButtonInput("Jump");
+            m_Jump = m_Jump || MobileControl.getButtonInput("Jump");
             if (m_Jump)
                 MobileControl.unsetJump();
         }else
         {
-            m_Jump = Input.GetKeyDown(KeyCode.Space);
+            m_Jump = m_Jump || Input.GetKeyDown(KeyCode.Space);
         }
         if (!m_PreviouslyGrounded && m_CharacterController.isGrounded)
         {
@@ -205,6 +205,7 @@ public class FirstPersonController : MonoBehaviour
             PlayJumpSound();
             m_Jump = false;
         }
+        m_Jump = false;
 
         m_CollisionFlags = m_CharacterController.Move(m_MoveDir * Time.fixedDeltaTime);
 

@@ -57,6 +57,11 @@ public class MobileControl : MonoBehaviour
 				if (Input.GetTouch(i).fingerId == viewTouchID) {
 					cancelRotView();
 					viewTouchID = -1;
+					if (doubleTapView)
+					{
+						doubleTapViewAvailable = false;
+						doubleTapView = false;
+					}
 				}
 			}
 			// Check ending with if controlpad touch
@@ -65,6 +70,7 @@ public class MobileControl : MonoBehaviour
 				if (Input.GetTouch(i).fingerId == controlTouchID) {
 					cancelTrans();
 					controlTouchID = -1;
+					doubleTapControlPad = false;
 				}
 			}
 			Vector2 pos = Input.GetTouch(i).position;
@@ -177,6 +183,10 @@ public class MobileControl : MonoBehaviour
 				{
 					vertical = 0;
 				}
+			}
+			else
+			{
+				cancelTrans();
 			}
 			// Check if touch ended, reset position of player character
 			if (touch.phase == TouchPhase.Ended)

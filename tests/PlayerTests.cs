@@ -34,7 +34,10 @@ public class PlayerTests
         Assert.Equal(3f, player.position.z, 3);
         Host.Press(KeyCode.W, false);
         Host.Press(KeyCode.Space, true);
-        World.frames(20);
+        Host.Frame();
+        // a second drawn frame before the next physics step keeps the press
+        controller.SendMessage("Update");
+        World.frames(19);
         Assert.True(player.position.y > 2);
         World.frames(50);
         Assert.Equal(1f, player.position.y, 3);
@@ -128,6 +131,8 @@ public class PlayerTests
         Assert.False(MobileControl.getRun());
         Host.touches = new Touch[0];
         World.touch(World.finger(2, 1800, 150, TouchPhase.Began));
+        Host.touches = new Touch[0];
+        controller.SendMessage("Update");
         World.frames(10);
         Assert.True(player.position.y > 2);
         Assert.False(MobileControl.getButtonInput("Jump"));
@@ -142,6 +147,9 @@ public class PlayerTests
         World.touch(World.finger(0, 100, 170, TouchPhase.Moved));
         Assert.Equal(-1f, MobileControl.getTransAxis("Horizontal"));
         Assert.Equal(1f, MobileControl.getTransAxis("Vertical"));
+        World.touch(World.finger(0, 160, 140, TouchPhase.Moved));
+        Assert.Equal(0f, MobileControl.getTransAxis("Horizontal"));
+        Assert.Equal(0f, MobileControl.getTransAxis("Vertical"));
         World.touch();
         Assert.Equal(0f, MobileControl.getTransAxis("Horizontal"));
         World.touch(World.finger(1, 1500, 300, TouchPhase.Began));
@@ -161,6 +169,13 @@ public class PlayerTests
         World.touch(World.finger(1, 1000, 600, TouchPhase.Began));
         Assert.True(MobileControl.getFire());
         World.touch(World.finger(1, 1000, 600, TouchPhase.Ended));
+        Assert.False(MobileControl.getFire());
+        World.touch(World.finger(1, 1000, 600, TouchPhase.Began));
+        World.touch(World.finger(1, 1000, 600, TouchPhase.Ended));
+        World.touch(World.finger(1, 1000, 600, TouchPhase.Began));
+        Assert.True(MobileControl.getFire());
+        World.touch(World.finger(1, 1000, 600, TouchPhase.Stationary), World.finger(3, 1200, 600, TouchPhase.Began));
+        World.touch(World.finger(1, 1000, 600, TouchPhase.Ended), World.finger(3, 1200, 600, TouchPhase.Stationary));
         Assert.False(MobileControl.getFire());
         World.touch(World.finger(1, 900, 600, TouchPhase.Moved, -20, 0), World.finger(2, 1100, 600, TouchPhase.Moved, 20, 0));
         Assert.True(MobileControl.getZoom());
