@@ -47,8 +47,8 @@ public class MobileControl : MonoBehaviour
 	{
 		ArrayList controlTouches = new ArrayList();
 		ArrayList viewTouches = new ArrayList();
-		// A finger that ends or is cancelled releases its stored id before routing, so movement or
-		// look stops.
+		// A finger that ends or is cancelled releases its stored id before routing, so movement, run,
+		// look or fire stops.
 		for (int i = 0; i < Input.touchCount; i++)
 		{
 			// Check ending with if view touch
