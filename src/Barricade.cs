@@ -26,7 +26,7 @@ public class Barricade : Targetable
         material = GetComponent<MeshRenderer>().material;
         source = GetComponent<AudioSource>();
         savedColor = material.color;
-        health = 800;
+        health = (int)Stats.barricade.health;
         GetComponentInChildren<PurchasableUpgrade>().setBarricade(this);
     }
 

@@ -17,8 +17,8 @@ public class Rocket : SelfDestructor {
 	
 	void Start () {
 		rb = gameObject.GetComponent<Rigidbody>();
-		damage = 250;
-		range = 5f;
+		damage = (int)Stats.Bazooka.damage;
+		range = (int)Stats.Bazooka.range;
 	}
 	
 	void Update () {

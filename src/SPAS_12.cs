@@ -9,7 +9,7 @@ public class SPAS_12 : WeaponGun {
 	void Awake(){
 		// initialize is called here too, since this Awake replaces the one in WeaponGun.
 		initialize ();
-		bulletsPerShot = 15;
+		bulletsPerShot = (int)Stats.SPAS_12.bulletsPerShot;
 	}
 
 	public override void attack(){

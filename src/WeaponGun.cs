@@ -39,129 +39,129 @@ public class WeaponGun : Weapon{
 	public override void assignStats(){
 		switch (gameObject.tag) {
 		case "AUG":
-			zoom = 6;
-			damage = 30;
-			range = 300;
-			magazineSize = 30;
-			totalAmmo = 210;
-			accuracy = 25;
-			cost = 1000;
+			zoom = (int)Stats.AUG.zoom;
+			damage = (int)Stats.AUG.damage;
+			range = (int)Stats.AUG.range;
+			magazineSize = (int)Stats.AUG.magazineSize;
+			totalAmmo = (int)Stats.AUG.totalAmmo;
+			accuracy = (int)Stats.AUG.accuracy;
+			cost = (int)Stats.AUG.cost;
 			automatic = true;
-			targetPenetration = 3;
+			targetPenetration = (int)Stats.AUG.targetPenetration;
 			break;
 		case "AUG_Gold":
-			zoom = 6;
-			damage = 60;
-			range = 300;
-			magazineSize = 40;
-			totalAmmo = 320;
-			accuracy = 0;
-			cost = 5000;
+			zoom = (int)Stats.AUG_Gold.zoom;
+			damage = (int)Stats.AUG_Gold.damage;
+			range = (int)Stats.AUG_Gold.range;
+			magazineSize = (int)Stats.AUG_Gold.magazineSize;
+			totalAmmo = (int)Stats.AUG_Gold.totalAmmo;
+			accuracy = (int)Stats.AUG_Gold.accuracy;
+			cost = (int)Stats.AUG_Gold.cost;
 			automatic = true;
-			targetPenetration = 3;
+			targetPenetration = (int)Stats.AUG_Gold.targetPenetration;
 			break;
 		
 		case "MK48":
-			zoom = 50;
-			damage = 40;
-			range = 300;
-			magazineSize = 90;
-			totalAmmo = 270;
-			accuracy = 40;
-			cost = 2000;
+			zoom = (int)Stats.MK48.zoom;
+			damage = (int)Stats.MK48.damage;
+			range = (int)Stats.MK48.range;
+			magazineSize = (int)Stats.MK48.magazineSize;
+			totalAmmo = (int)Stats.MK48.totalAmmo;
+			accuracy = (int)Stats.MK48.accuracy;
+			cost = (int)Stats.MK48.cost;
 			automatic = true;
-			targetPenetration = 4;
+			targetPenetration = (int)Stats.MK48.targetPenetration;
 			break;
 		case "MK48_Gold":
-			zoom = 50;
-			damage = 65;
-			range = 300;
-			magazineSize = 90;
-			totalAmmo = 360;
-			accuracy = 30;
-			cost = 6500;
+			zoom = (int)Stats.MK48_Gold.zoom;
+			damage = (int)Stats.MK48_Gold.damage;
+			range = (int)Stats.MK48_Gold.range;
+			magazineSize = (int)Stats.MK48_Gold.magazineSize;
+			totalAmmo = (int)Stats.MK48_Gold.totalAmmo;
+			accuracy = (int)Stats.MK48_Gold.accuracy;
+			cost = (int)Stats.MK48_Gold.cost;
 			automatic = true;
-			targetPenetration = 4;
+			targetPenetration = (int)Stats.MK48_Gold.targetPenetration;
 			break;
 
 		case "SPAS_12":
-			zoom = 50;
-			damage = 20;
-			range = 16;
-			magazineSize = 8;
-			totalAmmo = 40;
-			accuracy = 80;
-			cost = 1500;
+			zoom = (int)Stats.SPAS_12.zoom;
+			damage = (int)Stats.SPAS_12.damage;
+			range = (int)Stats.SPAS_12.range;
+			magazineSize = (int)Stats.SPAS_12.magazineSize;
+			totalAmmo = (int)Stats.SPAS_12.totalAmmo;
+			accuracy = (int)Stats.SPAS_12.accuracy;
+			cost = (int)Stats.SPAS_12.cost;
 			automatic = false;
-			targetPenetration = 2;
+			targetPenetration = (int)Stats.SPAS_12.targetPenetration;
 			break;
 		case "SPAS_12_Gold":
-			zoom = 50;
-			damage = 25;
-			range = 20;
-			magazineSize = 12;
-			totalAmmo = 60;
-			accuracy = 60;
-			cost = 5500;
+			zoom = (int)Stats.SPAS_12_Gold.zoom;
+			damage = (int)Stats.SPAS_12_Gold.damage;
+			range = (int)Stats.SPAS_12_Gold.range;
+			magazineSize = (int)Stats.SPAS_12_Gold.magazineSize;
+			totalAmmo = (int)Stats.SPAS_12_Gold.totalAmmo;
+			accuracy = (int)Stats.SPAS_12_Gold.accuracy;
+			cost = (int)Stats.SPAS_12_Gold.cost;
 			automatic = false;
-			targetPenetration = 3;
+			targetPenetration = (int)Stats.SPAS_12_Gold.targetPenetration;
 			break;
 
 		case "Colt_M1911":
-			zoom = 50;
-			damage = 15;
-			range = 100;
-			magazineSize = 9;
-			totalAmmo = 72;
-			accuracy = 20;
-			cost = 500;
+			zoom = (int)Stats.Colt_M1911.zoom;
+			damage = (int)Stats.Colt_M1911.damage;
+			range = (int)Stats.Colt_M1911.range;
+			magazineSize = (int)Stats.Colt_M1911.magazineSize;
+			totalAmmo = (int)Stats.Colt_M1911.totalAmmo;
+			accuracy = (int)Stats.Colt_M1911.accuracy;
+			cost = (int)Stats.Colt_M1911.cost;
 			automatic = false;
-			targetPenetration = 2;
+			targetPenetration = (int)Stats.Colt_M1911.targetPenetration;
 			break;
 
 		// Bazooka sets no targetPenetration, so it keeps whatever value it had before.
 		case "Bazooka":
-			zoom = 50;
-			damage = 250;
-			range = 5;
-			magazineSize = 1;
-			totalAmmo = 8;
-			accuracy = 40;
-			cost = 2000;
+			zoom = (int)Stats.Bazooka.zoom;
+			damage = (int)Stats.Bazooka.damage;
+			range = (int)Stats.Bazooka.range;
+			magazineSize = (int)Stats.Bazooka.magazineSize;
+			totalAmmo = (int)Stats.Bazooka.totalAmmo;
+			accuracy = (int)Stats.Bazooka.accuracy;
+			cost = (int)Stats.Bazooka.cost;
 			automatic = false;
 			break;
 
 		case "AK47":
-			zoom = 50;
-			damage = 40;
-			range = 100;
-			magazineSize = 32;
-			totalAmmo = 256;
-			accuracy = 30;
-			cost = 1250;
+			zoom = (int)Stats.AK47.zoom;
+			damage = (int)Stats.AK47.damage;
+			range = (int)Stats.AK47.range;
+			magazineSize = (int)Stats.AK47.magazineSize;
+			totalAmmo = (int)Stats.AK47.totalAmmo;
+			accuracy = (int)Stats.AK47.accuracy;
+			cost = (int)Stats.AK47.cost;
 			automatic = true;
-			targetPenetration = 3;
+			targetPenetration = (int)Stats.AK47.targetPenetration;
 			break;
 		
 		case "SIG":
-			zoom = 50;
-			damage = 36;
-			range = 100;
-			magazineSize = 38;
-			totalAmmo = 266;
-			accuracy = 25;
-			cost = 1250;
+			zoom = (int)Stats.SIG.zoom;
+			damage = (int)Stats.SIG.damage;
+			range = (int)Stats.SIG.range;
+			magazineSize = (int)Stats.SIG.magazineSize;
+			totalAmmo = (int)Stats.SIG.totalAmmo;
+			accuracy = (int)Stats.SIG.accuracy;
+			cost = (int)Stats.SIG.cost;
 			automatic = true;
-			targetPenetration = 3;
+			targetPenetration = (int)Stats.SIG.targetPenetration;
 			break;
 		case "Leviathan":
-			zoom = 50;
-			damage = 150;
-			range = 40;
-			magazineSize = 3;
-			totalAmmo = 21;
-			accuracy = 10;
-			cost = 3000;
+			zoom = (int)Stats.Leviathan.zoom;
+			damage = (int)Stats.Leviathan.damage;
+			range = (int)Stats.Leviathan.range;
+			magazineSize = (int)Stats.Leviathan.magazineSize;
+			totalAmmo = (int)Stats.Leviathan.totalAmmo;
+			accuracy = (int)Stats.Leviathan.accuracy;
+			cost = (int)Stats.Leviathan.cost;
 			automatic = false;
 			targetPenetration = 3;
 			break;
@@ -184,43 +184,43 @@ public class WeaponGun : Weapon{
 	public override void assignAccuracy(){
 		switch (gameObject.tag) {
 		case "AUG":
-			accuracy = 25;
+			accuracy = (int)Stats.AUG.accuracy;
 			break;
 		case "AUG_Gold":
-			accuracy = 0;
+			accuracy = (int)Stats.AUG_Gold.accuracy;
 			break;
 		case "MK48":
-			accuracy = 40;
+			accuracy = (int)Stats.MK48.accuracy;
 			break;
 		case "MK48_Gold":
-			accuracy = 30;
+			accuracy = (int)Stats.MK48_Gold.accuracy;
 			break;
 
 		case "SPAS_12":
-			accuracy = 80;
+			accuracy = (int)Stats.SPAS_12.accuracy;
 			break;
 		case "SPAS_12_Gold":
-			accuracy = 60;
+			accuracy = (int)Stats.SPAS_12_Gold.accuracy;
 			break;
 
 		case "Colt_M1911":
-			accuracy = 20;
+			accuracy = (int)Stats.Colt_M1911.accuracy;
 			break;
 
 		case "Bazooka":
-			accuracy = 40;
+			accuracy = (int)Stats.Bazooka.accuracy;
 			break;
 
 		case "AK47":
-			accuracy = 30;
+			accuracy = (int)Stats.AK47.accuracy;
 			break;
 		
 		case "SIG":
-			accuracy = 25;
+			accuracy = (int)Stats.SIG.accuracy;
 			break;
 		
 		case "Leviathan":
-			accuracy = 10;
+			accuracy = (int)Stats.Leviathan.accuracy;
 			break;
 		}
 	}
