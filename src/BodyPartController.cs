@@ -11,20 +11,20 @@ public class BodyPartController : Targetable
         // Part health is copied from the root's Targetable at Start. A citizen's head gets the
         // full value, other heads get half. Other tags keep their own value.
         polyPerson = transform.root.GetComponent<PolyPerson>();
-        int health2 = polyPerson.GetComponent<Targetable>().health;
+        int personHealth = polyPerson.GetComponent<Targetable>().health;
         if(gameObject.tag == "MainBody")
         {
-            health = health2;
+            health = personHealth;
         }
         else if (gameObject.tag == "Head")
         {
             if (polyPerson.GetComponent<PolyCitizen>())
             {
-                health = health2;
+                health = personHealth;
             }
             else
             {
-                health = (int)(health2 * 0.5f);
+                health = (int)(personHealth * 0.5f);
             }
      
         }

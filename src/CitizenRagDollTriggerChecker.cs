@@ -30,10 +30,10 @@ public class CitizenRagDollTriggerChecker : MonoBehaviour
         {
             if (Vector3.Distance(transform.position, enemy.transform.position) < EXPLODE_RANGE)
             {
-                PolyHuman enemyReal = enemy.GetComponent<PolyHuman>();
-                if (enemyReal && !enemyReal.isDead())
+                PolyHuman human = enemy.GetComponent<PolyHuman>();
+                if (human && !human.isDead())
                 {
-                    enemyReal.infect(toxicity, "PolyRunner", ragDollController.runnerColor);
+                    human.infect(toxicity, "PolyRunner", ragDollController.runnerColor);
                 }
                 else
                 {

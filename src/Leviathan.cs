@@ -53,7 +53,7 @@ public class Leviathan : WeaponGun {
 	
 		// Players and enemies (layers 8 and 9) are found by the box cast; walls and structures
 		// (layers 11 and 12) by the single ray, so the two never mix.
-		int wallPlayerEnemyMask = (1 << 8) | (1 << 9);
+		int playerEnemyMask = (1 << 8) | (1 << 9);
 		int wallStructureLayerMask = (1 << 11) | (1 << 12);
 		
 		// Stays at MaxValue when no wall is hit, so every target within range takes damage.
@@ -70,18 +70,18 @@ public class Leviathan : WeaponGun {
 			minWall = distance;
 		}
 
-		// Raycast for player and enemy
+		// Box cast for player and enemy
 		RaycastHit[] hits;
 		// BoxCastAll returns every hit along the path, not just the first, which is what lets the
 		// shot pierce several targets.
-		hits = Physics.BoxCastAll (bulletLineStart.position, Vector3.one/7, bulletRay.direction, Quaternion.identity, range, wallPlayerEnemyMask);
+		hits = Physics.BoxCastAll (bulletLineStart.position, Vector3.one/7, bulletRay.direction, Quaternion.identity, range, playerEnemyMask);
 		for (int i = 0; i < hits.Length; i++) {
 			Targetable target = hits [i].collider.GetComponent<Targetable> ();
 
 			// True when this target is nearer than the wall, i.e. in front of it; targets behind
 			// the wall take no damage.
-			bool wallIsClosest = Vector3.Distance (hits [i].point, bulletRay.origin) < minWall;
-			if (wallIsClosest && target != null) {
+			bool inFrontOfWall = Vector3.Distance (hits [i].point, bulletRay.origin) < minWall;
+			if (inFrontOfWall && target != null) {
 				target.dealDamage (damage);
 			}
 		}
