@@ -29,39 +29,39 @@ public class NaturalSortComparer<T> : IComparer<string>, IDisposable
 	{
 		if (x == y) { return 0; }
 
-		string[] x1;
-		if (!table.TryGetValue(x, out x1))
+		string[] xParts;
+		if (!table.TryGetValue(x, out xParts))
 		{
 			// Spaces are dropped first, and the capture group keeps the digits in the result, so
 			// "Light 10b" splits into "Light", "10", "b".
-			x1 = Regex.Split(x.Replace(" ", string.Empty), "([0-9]+)");
-			table.Add(x, x1);
+			xParts = Regex.Split(x.Replace(" ", string.Empty), "([0-9]+)");
+			table.Add(x, xParts);
 		}
 
-		string[] y1;
-		if (!table.TryGetValue(y, out y1))
+		string[] yParts;
+		if (!table.TryGetValue(y, out yParts))
 		{
-			y1 = Regex.Split(y.Replace(" ", string.Empty), "([0-9]+)");
-			table.Add(y, y1);
+			yParts = Regex.Split(y.Replace(" ", string.Empty), "([0-9]+)");
+			table.Add(y, yParts);
 		}
         
 		int returnVal;
 
-		for (int i = 0; i < x1.Length && i < y1.Length; i++)
+		for (int i = 0; i < xParts.Length && i < yParts.Length; i++)
 		{
-			if (x1[i] != y1[i])
+			if (xParts[i] != yParts[i])
 			{
-				returnVal = PartCompare(x1[i], y1[i]);
+				returnVal = PartCompare(xParts[i], yParts[i]);
 				return isAscending ? returnVal : -returnVal;
 			}
 		}
 
 		// When all shared parts match, the string with more parts sorts first in ascending order.
-		if (y1.Length > x1.Length)
+		if (yParts.Length > xParts.Length)
 		{
 			returnVal = 1;
 		}
-		else if (x1.Length > y1.Length)
+		else if (xParts.Length > yParts.Length)
 		{
 			returnVal = -1;
 		}

@@ -247,8 +247,8 @@ public class MobileControl : MonoBehaviour
 		Touch t1 = (Touch)touches[0], t2 = (Touch)touches[1];
 		// Previous positions are rebuilt from deltaPosition. Fingers spreading more than 10 px set
 		// zoom, pinching in clears it, and anything smaller leaves it as is.
-		Vector2 td1 = t1.position - t1.deltaPosition, td2 = t2.position - t2.deltaPosition;
-		float oldTouchDistance = (td1 - td2).magnitude, touchDistance = (t1.position - t2.position).magnitude, deltaMagnitudeDiff = oldTouchDistance - touchDistance;
+		Vector2 t1PrevPos = t1.position - t1.deltaPosition, t2PrevPos = t2.position - t2.deltaPosition;
+		float oldTouchDistance = (t1PrevPos - t2PrevPos).magnitude, touchDistance = (t1.position - t2.position).magnitude, deltaMagnitudeDiff = oldTouchDistance - touchDistance;
 		if (deltaMagnitudeDiff > MIN_MAG_TO_ZOOM)
 		{
 			zoom = false;
