@@ -31,7 +31,7 @@ public class CitizenRagDollController : MonoBehaviour
         // spawns.
         trigger.GetComponent<Collider>().enabled = false;
         assignGiantRagDolls();
-        trigger.GetComponent<CitizenRagDollTriggerChecker>().ragDollController = this;
+        trigger.ragDollController = this;
         rb = trigger.GetComponent<Rigidbody>();
         rend = GetComponentInChildren<SkinnedMeshRenderer>();
     }

@@ -314,7 +314,7 @@ public class FirstPersonController : MonoBehaviour
         m_IsWalking = !Input.GetKey(KeyCode.LeftShift);
         if (Application.isMobilePlatform)
         {
-            speed = MobileControl.getRun() ? m_RunSpeed : m_WalkSpeed;;
+            speed = MobileControl.getRun() ? m_RunSpeed : m_WalkSpeed;
         }else
         {
             #if !MOBILE_INPUT
